@@ -133,7 +133,17 @@ namespace LightBridgeMax
 
         private void btnCss_Click(object sender, EventArgs e)
         {
-            Send("CSS?");
+            try
+            {
+                Send("CSS?");
+            }
+            catch (Exception ex)
+            {
+                // As on Enter, a serial failure ("com") is already told in the main window's
+                // status line, so it is swallowed.
+                if (ex.Message != "com")
+                    throw new Exception(ex.Message);
+            }
         }
 
         #region Private Functions
@@ -261,9 +271,6 @@ namespace LightBridgeMax
             // Every sent command is added to the drop-down, including repeats and empty text.
             cboCommand.Items.Add(cmd);
             cboCommand.SelectAll();
-            // The reply is written back through the same WriteLine call and its result is
-            // discarded.
-            string ignore = mainForm.WriteLine(response + "\r\n");
 
             start = richWindow.TextLength;
             richWindow.AppendText("\t" + response + "\r\n");

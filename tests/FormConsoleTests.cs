@@ -1,7 +1,11 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
+using System.IO;
+using System.IO.Ports;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
 
@@ -57,10 +61,33 @@ namespace LightBridgeMax.Tests
         }
 
         [Fact]
-        public void Enter_WithTheLineDown_IsSwallowedAndTheConsoleStaysUsable()
+        public void Enter_SendsTheDeviceOnlyTheCommand()
+        {
+            // The test answers on the far end of a socat pseudo-terminal pair, once.
+            string port = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()), far = port + ".far";
+            Process socat = Process.Start("socat", "pty,raw,echo=0,link=" + port + " pty,raw,echo=0,link=" + far);
+            while (!File.Exists(port) || !File.Exists(far))
+                Thread.Sleep(50);
+            using (SerialPort device = new SerialPort(far) { NewLine = "\r", ReadTimeout = 5000 })
+            {
+                device.Open();
+                Task reply = Task.Run(() => device.WriteLine("OK " + device.ReadLine()));
+                Ui.Connect(main, port);
+
+                Enter("LAMS");
+                reply.Wait();
+
+                Assert.Equal("LAMS\tOK LAMS\n", richWindow.Text.Replace("\r", ""));
+                Assert.Equal(0, device.BytesToRead);
+            }
+            socat.Kill();
+        }
+
+        [Fact]
+        public void EnterAndCss_WithTheLineDown_AreSwallowedAndTheConsoleStaysUsable()
         {
             Enter("LAMS");
-            Enter("CSS?");
+            Ui.Find<Button>(console, "btnCss").PerformClick();
 
             Assert.True(console.Visible);
             Assert.Equal("LAMSCSS?", richWindow.Text);
