@@ -99,8 +99,8 @@ namespace LightBridgeMax
         {
             try
             {
-                // 0xD is carriage return, so only the Enter key sends the typed text.
-                if (e.KeyChar == 0xD)
+                // Only the Enter key sends the typed text.
+                if (e.KeyChar == (char)Keys.Enter)
                 {
                     Send(cboCommand.Text);
                 }
