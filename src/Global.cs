@@ -14,7 +14,7 @@ namespace LightBridgeMax
     public static class Global
     {
         // Data memebers
-        private static int channel = 4; // Default 4Ch device
+        private static int channels = 4; // Default 4Ch device
         /// <summary>
         /// Sized to match the channel count so each index is one channel; Wave is a struct, so
         /// every slot starts with a null Label and a zero Channel until filled.
@@ -28,7 +28,7 @@ namespace LightBridgeMax
         {
             get
             {
-                return channel;
+                return channels;
             }
         }
     }
