@@ -68,19 +68,25 @@ namespace LightBridgeMax.Tests
             Process socat = Process.Start("socat", "pty,raw,echo=0,link=" + port + " pty,raw,echo=0,link=" + far);
             while (!File.Exists(port) || !File.Exists(far))
                 Thread.Sleep(50);
-            using (SerialPort device = new SerialPort(far) { NewLine = "\r", ReadTimeout = 5000 })
+            try
             {
-                device.Open();
-                Task reply = Task.Run(() => device.WriteLine("OK " + device.ReadLine()));
-                Ui.Connect(main, port);
+                using (SerialPort device = new SerialPort(far) { NewLine = "\r", ReadTimeout = 5000 })
+                {
+                    device.Open();
+                    Task reply = Task.Run(() => device.WriteLine("OK " + device.ReadLine()));
+                    Ui.Connect(main, port);
 
-                Enter("LAMS");
-                reply.Wait();
+                    Enter("LAMS");
+                    reply.Wait();
 
-                Assert.Equal("LAMS\tOK LAMS\n", richWindow.Text.Replace("\r", ""));
-                Assert.Equal(0, device.BytesToRead);
+                    Assert.Equal("LAMS\tOK LAMS\n", richWindow.Text.Replace("\r", ""));
+                    Assert.Equal(0, device.BytesToRead);
+                }
             }
-            socat.Kill();
+            finally
+            {
+                socat.Kill();
+            }
         }
 
         [Fact]
